@@ -48,11 +48,11 @@ namespace AlviVan
 			//
 			InitializeComponent();
 
-			// CodeBase names the launcher's own file, and the two GetDirectoryName calls climb to
+			// Location names the launcher's own file, and the two GetDirectoryName calls climb to
 			// the folder above the launcher's folder. Example: \Program Files\Starter\AlviVan.exe
 			// gives \Program Files, so the calculator is sought at \Program
 			// Files\IFD\IFDCalc\IFDCalc.exe.
-			currentLocation = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+			currentLocation = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 			currentLocation = Path.GetDirectoryName(currentLocation);
 		}
 
@@ -291,6 +291,7 @@ namespace AlviVan
 		/// Fields are filled by the native CreateProcess call in this order, so they must not be
 		/// reordered.
 		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
 		public class ProcessInfo
 		{
 			public	IntPtr hProcess;

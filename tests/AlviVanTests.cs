@@ -1,0 +1,99 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using AlviVan;
+using IFD_ImageButton;
+using Xunit;
+
+public class AlviVanTests
+{
+	[Fact]
+	public void WindowBuildsFromItsResources()
+	{
+		using (Starter starter = new Starter())
+		{
+			Assert.Equal("iFD Starter", starter.Text);
+			Assert.Equal(new Size(252, 366), starter.Controls.OfType<PictureBox>().Single().Image.Size);
+			ImageButton[] buttons = starter.Controls.OfType<ImageButton>().ToArray();
+			Assert.Equal(5, buttons.Length);
+			Assert.All(buttons, b => Assert.Equal(new Size(100, 18), b.Image.Size));
+		}
+	}
+
+	[Fact]
+	public void ApplicationStarterInfoIsARedPanelWithItsStartButton()
+	{
+		ApplicationStarterInfo info = new ApplicationStarterInfo(10, 20, 120, 60);
+		Assert.Equal(new Rectangle(10, 20, 120, 60), info.Bounds);
+		Assert.Equal(Color.Red, info.BackColor);
+		Assert.Same(info.btnStart, info.Controls[0]);
+		Assert.Equal(new Rectangle(2, 2, 90, 40), info.btnStart.Bounds);
+	}
+
+	[Fact]
+	public void TapStartsItsToolClosingThePreviousOneOrSaysItIsNotInstalled()
+	{
+		string ifd = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(Starter).Assembly.Location)), "IFD");
+		if (Directory.Exists(ifd))
+			Directory.Delete(ifd, true);
+		foreach (string tool in new[] { "IFDCalc", "IFDGraph" })
+		{
+			Directory.CreateDirectory(Path.Combine(ifd, tool));
+			File.Copy(ToolStandIn(), Path.Combine(ifd, tool, tool + ".exe"));
+		}
+		FieldInfo pid = typeof(Starter).GetField("pid", BindingFlags.NonPublic | BindingFlags.Static);
+		using (Starter starter = new Starter())
+		try
+		{
+			Tap(starter, "imageButton6");
+			int calc = (int)(IntPtr)pid.GetValue(null);
+			Assert.Contains("IFDCalc.exe", File.ReadAllText("/proc/" + calc + "/cmdline"));
+
+			Tap(starter, "imageButton8");
+			int graph = (int)(IntPtr)pid.GetValue(null);
+			Assert.NotEqual(calc, graph);
+			Assert.Contains("IFDGraph.exe", File.ReadAllText("/proc/" + graph + "/cmdline"));
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => !Running(calc), 2000));
+
+			string caption = null;
+			Timer closer = new Timer { Interval = 100 };
+			closer.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != starter);
+				if (box != null) { caption = box.Text; box.Close(); closer.Stop(); }
+			};
+			closer.Start();
+			Tap(starter, "imageButton9");
+			Assert.Equal("Info", caption);
+			Assert.Equal(graph, (int)(IntPtr)pid.GetValue(null));
+			Assert.True(Running(graph));
+		}
+		finally
+		{
+			int last = (int)(IntPtr)pid.GetValue(null);
+			if (last != 0 && Running(last))
+				System.Diagnostics.Process.GetProcessById(last).Kill();
+		}
+	}
+
+	static void Tap(Starter starter, string button)
+	{
+		object imageButton = typeof(Starter).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(starter);
+		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(imageButton, new object[] { EventArgs.Empty });
+	}
+
+	static bool Running(int pid)
+	{
+		string stat = "/proc/" + pid + "/stat";
+		return File.Exists(stat) && File.ReadAllText(stat).Split(')').Last()[1] != 'Z';
+	}
+
+	static string ToolStandIn([CallerFilePath] string here = "")
+	{
+		return Path.Combine(Path.GetDirectoryName(here), "..", "stubs", "tools", "tool.sh");
+	}
+}
