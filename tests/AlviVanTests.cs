@@ -46,10 +46,19 @@ public class AlviVanTests
 			File.Copy(ToolStandIn(), Path.Combine(ifd, tool, tool + ".exe"));
 		}
 		FieldInfo pid = typeof(Starter).GetField("pid", BindingFlags.NonPublic | BindingFlags.Static);
+		bool shown = false;
+		Timer closer = new Timer { Interval = 100 };
+		closer.Tick += delegate
+		{
+			Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Info");
+			if (box != null) { shown = true; box.Close(); }
+		};
+		closer.Start();
 		using (Starter starter = new Starter())
 		try
 		{
 			Tap(starter, "imageButton6");
+			Assert.False(shown);
 			int calc = (int)(IntPtr)pid.GetValue(null);
 			Assert.Contains("IFDCalc.exe", File.ReadAllText("/proc/" + calc + "/cmdline"));
 
@@ -59,21 +68,14 @@ public class AlviVanTests
 			Assert.Contains("IFDGraph.exe", File.ReadAllText("/proc/" + graph + "/cmdline"));
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => !Running(calc), 2000));
 
-			string caption = null;
-			Timer closer = new Timer { Interval = 100 };
-			closer.Tick += delegate
-			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != starter);
-				if (box != null) { caption = box.Text; box.Close(); closer.Stop(); }
-			};
-			closer.Start();
 			Tap(starter, "imageButton9");
-			Assert.Equal("Info", caption);
+			Assert.True(shown);
 			Assert.Equal(graph, (int)(IntPtr)pid.GetValue(null));
 			Assert.True(Running(graph));
 		}
 		finally
 		{
+			closer.Dispose();
 			int last = (int)(IntPtr)pid.GetValue(null);
 			if (last != 0 && Running(last))
 				System.Diagnostics.Process.GetProcessById(last).Kill();
