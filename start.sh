@@ -1,12 +1,11 @@
 #!/bin/sh
-# Builds the launcher and lays out an install in ${1:-out}: the launcher in Starter/, the tool
+# Builds the launcher and lays out an install in out/: the launcher in Starter/, the tool
 # stand-ins in IFD/<Tool>/<Tool>.exe; then starts the launcher.
 set -e
 cd "$(dirname "$0")"
-dir=${1:-out}
-dotnet build src -o "$dir/Starter"
+dotnet build src -o "out/Starter"
 for tool in IFDCalc IFDConvert IFDFormula IFDGeometry IFDGraph; do
-	mkdir -p "$dir/IFD/$tool"
-	cp stubs/tools/tool.sh "$dir/IFD/$tool/$tool.exe"
+	mkdir -p "out/IFD/$tool"
+	cp stubs/tools/tool.sh "out/IFD/$tool/$tool.exe"
 done
-MONO_IOMAP=all exec mono "$dir/Starter/AlviVan.exe"
+MONO_IOMAP=all exec mono "out/Starter/AlviVan.exe"
