@@ -35,6 +35,9 @@ namespace AlviVan
 		
 		[DllImport("CoreDll.dll")]
         private static extern int WaitForSingleObject(IntPtr Handle, int Wait);
+
+		[DllImport("CoreDll.DLL")]
+		private static extern int CloseHandle(IntPtr Handle);
 		/// <summary>
 		/// Holds the value for the last started tool and is shared by all five buttons, so each tap
 		/// first closes whatever the previous tap started. Zero means nothing has been started yet.
@@ -303,7 +306,7 @@ namespace AlviVan
 		
 		/// <summary>
 		/// A null pi is replaced by a local one, so the caller then gets no process details back;
-		/// pid is still updated.
+		/// pid is still updated. The handles in pi are closed before it returns whether the tool started.
 		/// </summary>
 		public static bool CreateProcess(string ExeName,string CmdLine,ProcessInfo pi)
 		{
@@ -315,7 +318,12 @@ namespace AlviVan
 			rc = CreateProcess(ExeName,CmdLine,IntPtr.Zero,IntPtr.Zero,0,0,IntPtr.Zero,IntPtr.Zero,si,pi);
 			// Overwritten on every launch, so only the most recent tool is closed by the next tap.
 			pid = pi.hProcess;
-			return true;
+			if(rc!=0)
+			{
+				CloseHandle(pi.hThread);
+				CloseHandle(pi.hProcess);
+			}
+			return rc!=0;
 		}
 	}
 }

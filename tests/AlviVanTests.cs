@@ -57,6 +57,7 @@ public class AlviVanTests
 		using (Starter starter = new Starter())
 		try
 		{
+			Assert.False(Starter.CreateProcess(Path.Combine(ifd, "IFDConvert", "IFDConvert.exe"), "", null));
 			Tap(starter, "imageButton6");
 			Assert.False(shown);
 			int calc = (int)(IntPtr)pid.GetValue(null);

@@ -1,6 +1,7 @@
-/* Stand-in for the device's CoreDll.dll, with only CreateProcess, which the launcher calls.
-   It starts imageName ('\' read as '/') as a new process, with cmdLine as its argument when
-   that is not empty, and fills pi with the new process's id. Non-zero on success, 0 on failure. */
+/* Stand-in for the device's CoreDll.dll, with only CreateProcess and CloseHandle, which the
+   launcher calls. CreateProcess starts imageName ('\' read as '/') as a new process, with
+   cmdLine as its argument when that is not empty, and fills pi with the new process's id.
+   Non-zero on success, 0 on failure. */
 #include <spawn.h>
 #include <stdint.h>
 #include <stdlib.h>
@@ -30,4 +31,10 @@ int CreateProcess(const char *imageName, const char *cmdLine, void *processAttri
 	pi->hProcess = pid;
 	pi->ProcessId = pid;
 	return 1;
+}
+
+/* The handles above are process ids, which hold nothing open here: closing one releases nothing. */
+int CloseHandle(intptr_t handle)
+{
+	return handle != 0;
 }
