@@ -191,14 +191,14 @@ namespace AlviVan
 			string location = currentLocation + @"\IFD\IFDGraph\IFDGraph.exe";
 			if(File.Exists(location))
 			{
-				int a=(int)pid;
+				int processId=(int)pid;
 				// Errors while closing the previous tool, for example when it has already exited,
 				// are swallowed so the new tool still starts.
 				try
 				{
 					// Skipped on the first tap, while pid is still zero.
-					if( (a!=0) && (pid!=IntPtr.Zero))
-						OpenNETCF.Diagnostics.Process.GetProcessFromId(a).Kill();
+					if( (processId!=0) && (pid!=IntPtr.Zero))
+						OpenNETCF.Diagnostics.Process.GetProcessFromId(processId).Kill();
 									
 					}
 				catch{}
@@ -216,11 +216,11 @@ namespace AlviVan
 			string location = currentLocation + @"\IFD\IFDGeometry\IFDGeometry.exe";
 			if(File.Exists(location))
 			{
-				int a=(int)pid;
+				int processId=(int)pid;
 				try
 				{
-					if( (a!=0) && (pid!=IntPtr.Zero))
-						OpenNETCF.Diagnostics.Process.GetProcessFromId(a).Kill();
+					if( (processId!=0) && (pid!=IntPtr.Zero))
+						OpenNETCF.Diagnostics.Process.GetProcessFromId(processId).Kill();
 									
 					}
 				catch{}
@@ -236,11 +236,11 @@ namespace AlviVan
 			string location = currentLocation + @"\IFD\IFDFormula\IFDFormula.exe";
 			if(File.Exists(location))
 			{
-				int a=(int)pid;
+				int processId=(int)pid;
 				try
 				{
-					if( (a!=0) && (pid!=IntPtr.Zero))
-						OpenNETCF.Diagnostics.Process.GetProcessFromId(a).Kill();
+					if( (processId!=0) && (pid!=IntPtr.Zero))
+						OpenNETCF.Diagnostics.Process.GetProcessFromId(processId).Kill();
 									
 					}
 				catch{}
@@ -256,11 +256,11 @@ namespace AlviVan
 			string location = currentLocation + @"\IFD\IFDConvert\IFDConvert.exe";
 			if(File.Exists(location))
 			{
-				int a=(int)pid;
+				int processId=(int)pid;
 				try
 				{
-					if( (a!=0) && (pid!=IntPtr.Zero))
-						OpenNETCF.Diagnostics.Process.GetProcessFromId(a).Kill();
+					if( (processId!=0) && (pid!=IntPtr.Zero))
+						OpenNETCF.Diagnostics.Process.GetProcessFromId(processId).Kill();
 									
 					}
 				catch{}
@@ -276,11 +276,11 @@ namespace AlviVan
 			string location = currentLocation + @"\IFD\IFDCalc\IFDCalc.exe";
 			if(File.Exists(location))
 			{
-				int a=(int)pid;
+				int processId=(int)pid;
 				try
 				{
-					if( (a!=0) && (pid!=IntPtr.Zero))
-						OpenNETCF.Diagnostics.Process.GetProcessFromId(a).Kill();
+					if( (processId!=0) && (pid!=IntPtr.Zero))
+						OpenNETCF.Diagnostics.Process.GetProcessFromId(processId).Kill();
 									
 					}
 				catch{}
