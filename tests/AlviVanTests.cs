@@ -61,12 +61,12 @@ public class AlviVanTests
 			Tap(starter, "imageButton6");
 			Assert.False(shown);
 			int calc = (int)(IntPtr)pid.GetValue(null);
-			Assert.Contains("IFDCalc.exe", File.ReadAllText("/proc/" + calc + "/cmdline"));
+			Assert.True(Runs(calc, "IFDCalc.exe"));
 
 			Tap(starter, "imageButton8");
 			int graph = (int)(IntPtr)pid.GetValue(null);
 			Assert.NotEqual(calc, graph);
-			Assert.Contains("IFDGraph.exe", File.ReadAllText("/proc/" + graph + "/cmdline"));
+			Assert.True(Runs(graph, "IFDGraph.exe"));
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => !Running(calc), 2000));
 
 			Tap(starter, "imageButton9");
@@ -87,6 +87,12 @@ public class AlviVanTests
 	{
 		object imageButton = typeof(Starter).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(starter);
 		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(imageButton, new object[] { EventArgs.Empty });
+	}
+
+	static bool Runs(int pid, string tool)
+	{
+		// The command line reads empty while the stand-in execs its own process, so read it until the tool shows.
+		return System.Threading.SpinWait.SpinUntil(() => File.ReadAllText("/proc/" + pid + "/cmdline").Contains(tool), 2000);
 	}
 
 	static bool Running(int pid)
